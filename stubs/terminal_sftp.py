@@ -34,11 +34,6 @@ class Terminal(paramiko.ServerInterface):
         return paramiko.OPEN_FAILED_ADMINISTRATIVELY_PROHIBITED
 
 
-class TerminalFile(paramiko.SFTPHandle):
-    def stat(self):
-        return paramiko.SFTPAttributes.from_stat(os.fstat(self.writefile.fileno()))
-
-
 class TerminalFiles(paramiko.SFTPServerInterface):
     def local(self, path):
         # normpath of an absolute path drops every ".." that would climb above "/".
@@ -64,7 +59,7 @@ class TerminalFiles(paramiko.SFTPServerInterface):
             fd = os.open(self.local(path), flags, 0o644)
         except OSError as e:
             return paramiko.SFTPServer.convert_errno(e.errno)
-        handle = TerminalFile(flags)
+        handle = paramiko.SFTPHandle(flags)
         handle.readfile = handle.writefile = os.fdopen(fd, "r+b" if flags & os.O_RDWR else ("wb" if flags & os.O_WRONLY else "rb"))
         return handle
 
