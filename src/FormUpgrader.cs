@@ -479,6 +479,7 @@ namespace FenmeTor
         private void ResetUserInterface()
         {
             buttonUpgradeSw.Enabled = true;
+            buttonFileSelect.Enabled = true;
             ResetProgressBar();
             textBoxWarning.Visible = false;
             FormSettings.SetCanUpdateSettings(true);
@@ -487,12 +488,13 @@ namespace FenmeTor
         }
 
         /// <summary>
-        /// Locks the settings form as well as the button, so the address cannot be changed during a
-        /// run. ResetUserInterface undoes both.
+        /// Locks the settings form as well as the buttons, so neither the address nor the package
+        /// can be changed during a run. ResetUserInterface undoes both.
         /// </summary>
         private void DisableUserInterfaceButtons()
         {
             buttonUpgradeSw.Enabled = false;
+            buttonFileSelect.Enabled = false;
             canUpdateSettings = false;
             FormSettings.SetCanUpdateSettings(false);
         }

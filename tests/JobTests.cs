@@ -155,9 +155,9 @@ namespace FenmeTor.Tests
         }
 
         [Fact]
-        public void Upload_SendsThePackageAndVersion_WithProgress_AndLocksTheSettings()
+        public void Upload_SendsThePackageAndVersion_WithProgress_AndLocksTheSettingsAndPackage()
         {
-            string bytes = Place(ProgramFolder, "job_1.2.3.4.hif", 4 << 20);
+            string bytes = Place(ProgramFolder, "job_1.2.3.4.hif", 64 << 20);
             int maxPercent = 0;
             bool unlockedDuringRun = false;
             using (ProgramRun run = new ProgramRun())
@@ -170,7 +170,7 @@ namespace FenmeTor.Tests
                     ProgramRun.Field<BackgroundWorker>(w, "backgroundWorkerFTP").ProgressChanged += (s, e) =>
                     {
                         maxPercent = Math.Max(maxPercent, e.ProgressPercentage);
-                        unlockedDuringRun |= settingsSave.Enabled || !settingsAddress.ReadOnly || Enabled(w, "buttonUpgradeSw");
+                        unlockedDuringRun |= settingsSave.Enabled || !settingsAddress.ReadOnly || Enabled(w, "buttonUpgradeSw") || Enabled(w, "buttonFileSelect");
                     };
                     return 0;
                 });
@@ -193,7 +193,7 @@ namespace FenmeTor.Tests
                 run.Click("buttonUpgradeSw");
                 Assert.Equal("Terminal FTP Connection Error", run.AnswerBox());
                 // The window is usable again once the box is answered.
-                run.WaitUntil(w => Enabled(w, "buttonUpgradeSw") && Enabled(ProgramRun.Field<lannenexFormSettings>(w, "FormSettings"), "buttonSave"));
+                run.WaitUntil(w => Enabled(w, "buttonUpgradeSw") && Enabled(w, "buttonFileSelect") && Enabled(ProgramRun.Field<lannenexFormSettings>(w, "FormSettings"), "buttonSave"));
             }
             Assert.Null(terminal.Uploaded("done.txt"));
         }
