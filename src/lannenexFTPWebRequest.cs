@@ -105,12 +105,14 @@ namespace FenmeTor
                 catch (SftpPermissionDeniedException exp)
                 {
                     Console.WriteLine("Permission Denied Creating Directory:", exp);
+                    sftp.Dispose();
                     returnList.Add(ErrorType.FTP_RESPONSE.ToString());
                     return returnList;
                 }
                 catch (SshException exp)
                 {
                     Console.WriteLine("Error Creating Directory:", exp);
+                    sftp.Dispose();
                     returnList.Add(ErrorType.FTP_RESPONSE.ToString());
                     return returnList;
                 }
@@ -207,18 +209,21 @@ namespace FenmeTor
             catch (SshConnectionException exp)
             {
                 Console.WriteLine("Error Uploading Done File:", exp);
+                sftp.Dispose();
                 returnList.Add(ErrorType.FTP_TRANSFER.ToString());
                 return returnList;
             }
             catch (SftpPermissionDeniedException exp)
             {
                 Console.WriteLine("Error Uploading Done File:", exp);
+                sftp.Dispose();
                 returnList.Add(ErrorType.FTP_TRANSFER.ToString());
                 return returnList;
             }
             catch (SshException exp)
             {
                 Console.WriteLine("Error Uploading Done File:", exp);
+                sftp.Dispose();
                 returnList.Add(ErrorType.FTP_TRANSFER.ToString());
                 return returnList;
             }
@@ -300,18 +305,24 @@ namespace FenmeTor
             catch (SshConnectionException exp)
             {
                 Console.WriteLine("Error Uploading HIF File:", exp);
+                sftp.Dispose();
+                fileStream.Close();
                 returnList.Add(ErrorType.FTP_TRANSFER.ToString());
                 return returnList;
             }
             catch (SftpPermissionDeniedException exp)
             {
                 Console.WriteLine("Error Uploading HIF File:", exp);
+                sftp.Dispose();
+                fileStream.Close();
                 returnList.Add(ErrorType.FTP_TRANSFER.ToString());
                 return returnList;
             }
             catch (SshException exp)
             {
                 Console.WriteLine("Error Uploading HIF File:", exp);
+                sftp.Dispose();
+                fileStream.Close();
                 returnList.Add(ErrorType.FTP_TRANSFER.ToString());
                 return returnList;
             }
@@ -327,16 +338,26 @@ namespace FenmeTor
             {
                 // Integer percent of the image sent so far, e.g. 52428800 of 104857600 bytes gives
                 // 50. The product is computed in 64 bits so it cannot overflow for any 32-bit
-                // length, but an empty local file makes fileLength zero and this divides by zero.
-                UInt64 calcPercent = (result.UploadedBytes * 100) / fileLength;
+                // length. An empty local file has nothing left to send, so it counts as 100.
+                UInt64 calcPercent = fileLength == 0 ? 100 : (result.UploadedBytes * 100) / fileLength;
                 
                 worker.ReportProgress((int)calcPercent);
                 Thread.Sleep(ftpTimeOutMs);
             }
-            // EndUploadFile is where an error raised during the background transfer surfaces. It
-            // sits outside any try block, so such an error leaves this method rather than being
-            // mapped to an ErrorType.
-            sftp.EndUploadFile(ar);
+            // EndUploadFile is where an error raised during the background transfer surfaces, such
+            // as the terminal refusing the file. It is mapped to FTP_TRANSFER like those above.
+            try
+            {
+                sftp.EndUploadFile(ar);
+            }
+            catch (SshException exp)
+            {
+                Console.WriteLine("Error Uploading HIF File:", exp);
+                sftp.Dispose();
+                fileStream.Close();
+                returnList.Add(ErrorType.FTP_TRANSFER.ToString());
+                return returnList;
+            }
             sftp.Disconnect();
             sftp.Dispose();
             fileStream.Close();
