@@ -34,6 +34,8 @@ namespace FenmeTor
                 int percent = 0;
                 // Reports 0 first so the bar resets before the first tick.
                 worker.ReportProgress(percent);
+                // Sleeps what 100 steps of timePerCount leave out, so the whole wait is sleepTime.
+                Thread.Sleep(sleepTime % 100);
 
                 // Count up to 100
                 while (percent < 100)
