@@ -27,6 +27,8 @@ namespace FenmeTor
             {
                 if (ex.Message.Contains("3.5.0.0") == true)
                     MessageBox.Show("This product requires Microsoft .NET Framework version 3.5 or greater in order to run.\n\nPlease see http://www.microsoft.com/en-us/download/details.aspx?id=21 to download.");
+                else
+                    throw;
             }
 
 
