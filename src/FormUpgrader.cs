@@ -276,29 +276,29 @@ namespace FenmeTor
             {
                 List<string> timerParameters = new List<string>();
                 UpAction nextAction = UpAction.ACTION_NONE;
-                bool withRestart = false;
+                bool doProgressBar = false;
                 int msDelay = 0;
 
                 switch (theAction)
                 {
                     case UpAction.SW_HIF_UPLOAD:
                         nextAction = GetNextActionForAction(theAction);
-                        withRestart = false;
+                        doProgressBar = false;
                         // The wait is handed to the timer worker. When it completes, it starts the
                         // next action from backgroundWorkerTimer_RunWorkerCompleted.
                         msDelay = 4000;
                         timerParameters.Add(nextAction.ToString());
-                        timerParameters.Add(withRestart.ToString());
+                        timerParameters.Add(doProgressBar.ToString());
                         timerParameters.Add(msDelay.ToString());
                         backgroundWorkerTimer.RunWorkerAsync(timerParameters);
                         break;
 
                     case UpAction.SW_DIRECTORY_CREATE:
                         nextAction = GetNextActionForAction(theAction);
-                        withRestart = false;
+                        doProgressBar = false;
                         msDelay = 1000;
                         timerParameters.Add(nextAction.ToString());
-                        timerParameters.Add(withRestart.ToString());
+                        timerParameters.Add(doProgressBar.ToString());
                         timerParameters.Add(msDelay.ToString());
                         backgroundWorkerTimer.RunWorkerAsync(timerParameters);
                         break;
