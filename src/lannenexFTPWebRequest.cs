@@ -16,7 +16,7 @@ namespace FenmeTor
         /// <summary>
         /// This value is used as both the pause after each step and the progress polling interval.
         /// </summary>
-        private int ftpTimeOutMs = 100;
+        private int ftpPauseMs = 100;
         private string ftpUserName = "YOUR_SFTP_USER";
         private string ftpPassword = "YOUR_SFTP_PASSWORD";
 
@@ -98,7 +98,7 @@ namespace FenmeTor
                     sftp.Dispose();
                     // After each successful step there is a short pause before reporting back,
                     // which spaces out the steps against the terminal.
-                    Thread.Sleep(ftpTimeOutMs);
+                    Thread.Sleep(ftpPauseMs);
                     returnList.Add(ErrorType.NO_ERROR.ToString());
                     return returnList;
                 }
@@ -121,7 +121,7 @@ namespace FenmeTor
             {
                 sftp.Disconnect();
                 sftp.Dispose();
-                Thread.Sleep(ftpTimeOutMs);
+                Thread.Sleep(ftpPauseMs);
                 returnList.Add(ErrorType.NO_ERROR.ToString());
                 return returnList;
             }
@@ -229,7 +229,7 @@ namespace FenmeTor
             }
 
             // Sleep for a while
-            Thread.Sleep(ftpTimeOutMs);
+            Thread.Sleep(ftpPauseMs);
 
             returnList.Add(ErrorType.NO_ERROR.ToString());
 
@@ -342,7 +342,7 @@ namespace FenmeTor
                 UInt64 calcPercent = fileLength == 0 ? 100 : (result.UploadedBytes * 100) / fileLength;
                 
                 worker.ReportProgress((int)calcPercent);
-                Thread.Sleep(ftpTimeOutMs);
+                Thread.Sleep(ftpPauseMs);
             }
             // EndUploadFile is where an error raised during the background transfer surfaces, such
             // as the terminal refusing the file. It is mapped to FTP_TRANSFER like those above.
@@ -362,7 +362,7 @@ namespace FenmeTor
             sftp.Dispose();
             fileStream.Close();
 
-            Thread.Sleep(ftpTimeOutMs);
+            Thread.Sleep(ftpPauseMs);
 
             returnList.Add(ErrorType.NO_ERROR.ToString());
 
