@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Forms;
 using System.IO;
 using System.Text.RegularExpressions;
-using Renci.SshNet;
 
 namespace FenmeTor
 {
@@ -308,7 +307,7 @@ namespace FenmeTor
                     case UpAction.SW_DONE_UPLOAD:
                         if (factoryMode)
                         {
-                            System.Windows.Forms.Application.Exit();
+                            Application.Exit();
                         }
                         else
                         {
@@ -431,7 +430,7 @@ namespace FenmeTor
 
         private void exitToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            System.Windows.Forms.Application.Exit();
+            Application.Exit();
         }
 
         private void aboutMELTENORUpgraderToolStripMenuItem_Click(object sender, EventArgs e)
@@ -528,10 +527,9 @@ namespace FenmeTor
 
             if (openFileDialog1.ShowDialog() == DialogResult.OK)
             {
-                string fileName = "";
                 // SafeFileName has no directory part and is used for matching and display.
                 // FileName below is the full path that gets uploaded.
-                fileName = openFileDialog1.SafeFileName;
+                string fileName = openFileDialog1.SafeFileName;
                 Match match1 = Regex.Match(fileName, @".+_[0-9]+\.[0-9]+\.[0-9]+\.[0-9]+\.hif$");
                 if (match1.Success)
                 {

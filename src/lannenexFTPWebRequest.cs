@@ -328,7 +328,7 @@ namespace FenmeTor
             }
             
             // Typecast IAsyncResult to SftpUploadAsyncResult, gives us access to bytes uploaded
-            Renci.SshNet.Sftp.SftpUploadAsyncResult result = ar as Renci.SshNet.Sftp.SftpUploadAsyncResult;
+            SftpUploadAsyncResult result = ar as SftpUploadAsyncResult;
 
             // Create var for file length
             UInt32 fileLength = (UInt32)fileStream.Length;
