@@ -15,7 +15,7 @@ namespace FenmeTor
         FTP_TRANSFER,
         FTP_RESPONSE,
         /// <summary>
-        /// These two values are not produced by the transfer code shown.
+        /// These two come from the package search in FormUpgrader, not from the transfer code.
         /// </summary>
         INC_MULTI_HIF,
         INC_NO_HIF
